@@ -1,0 +1,24 @@
+namespace Gvr.Internal {
+  using UnityEngine;
+
+  // Represents a keyboard provider.
+  internal interface IKeyboardProvider {
+    /// <summary>
+    /// A keyboard backend that the keyboard calls to pause, resume, copy out its state, render each
+    /// eye and show or hide.
+    /// </summary>
+    void OnPause();
+    void OnResume();
+    /// <summary>
+    /// Fills the state object the caller passes in, so no new state object is created on each read.
+    /// </summary>
+    void ReadState(KeyboardState outState);
+    bool Create(GvrKeyboard.KeyboardCallback keyboardEvent);
+    void UpdateData();
+    void Render(int eye, Matrix4x4 modelview, Matrix4x4 projection, Rect viewport);
+    void Hide();
+    void Show(Matrix4x4 controllerMatrix, bool useRecommended, float distance, Matrix4x4 model);
+    string EditorText { get; set; }
+    void SetInputMode(GvrKeyboardInputMode mode);
+  }
+}

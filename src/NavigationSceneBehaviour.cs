@@ -38,9 +38,8 @@ public class NavigationSceneBehaviour : MonoBehaviour
 
         Singleton<GeneralController>.Instance.FadeOutCurrentScene(1);
 
-        // Only GLASSES and TOUCH create a menu; any other mode leaves _menuReference null and the
-        // lines below throw.
-        if (Singleton<GeneralController>.Instance.selectedMode == VisualizationMode.GLASSES)
+        // TOUCH gets the touch canvas; VR and GYRO get the world canvas.
+        if (Singleton<GeneralController>.Instance.selectedMode != VisualizationMode.TOUCH)
         {
             _menuReference = Instantiate(vrWorldCanvas) as GameObject;
         }

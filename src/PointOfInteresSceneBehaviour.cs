@@ -67,8 +67,8 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
 
         Singleton<GeneralController>.Instance.FadeOutCurrentScene(1f);
 
-        // Only VR and TOUCH create a canvas; in GYRO mode _menuReference stays null.
-        if (Singleton<GeneralController>.Instance.selectedMode == VisualizationMode.VR)
+        // TOUCH gets the touch canvas; VR and GYRO get the world canvas.
+        if (Singleton<GeneralController>.Instance.selectedMode != VisualizationMode.TOUCH)
         {
             _menuReference = Instantiate(vrWorldCanvas) as GameObject;
         }

@@ -69,21 +69,20 @@ namespace UnityEngine
             obj._destroyed = true;
             _live.Remove(obj);
 
-            GameObject gameObject = obj as GameObject;
-            if (gameObject != null)
+            if (obj is GameObject gameObject)
             {
                 foreach (Transform child in gameObject.transform._children.ToArray())
                 {
                     Destroy(child.gameObject);
                 }
-                foreach (Component component in gameObject._components.ToArray())
+                foreach (Component child in gameObject._components.ToArray())
                 {
-                    Destroy(component);
+                    Destroy(child);
                 }
             }
-            else if (obj is Component)
+            else if (obj is Component component)
             {
-                ((Component)obj).gameObject._components.Remove((Component)obj);
+                component.gameObject._components.Remove(component);
             }
         }
 

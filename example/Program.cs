@@ -84,7 +84,7 @@ public static class Game
                 Host.SetTouches(Finger(100f, numbers[0], numbers[1]));
                 break;
             case "pinch 1":
-                Host.SetTouches(Finger(100f, -numbers[0] / 2f, 0f), Finger(200f, numbers[0] / 2f, 0f));
+                Host.SetTouches(Finger(0f, -numbers[0] / 2f, 0f), Finger(1000f, numbers[0] / 2f, 0f));
                 break;
             case "look 2":
                 if (Camera.main != null)

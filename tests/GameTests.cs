@@ -32,6 +32,14 @@ public class GameTests
         return Regex.Match(status, "(?:^| )" + name + "=(\"[^\"]*\"|\\S*)").Groups[1].Value.Trim('"');
     }
 
+    /// <summary>
+    /// The fields' values, space-separated.
+    /// </summary>
+    private static string Fields(string status, params string[] names)
+    {
+        return string.Join(" ", System.Array.ConvertAll(names, name => Field(status, name)));
+    }
+
     private static float Number(string status, string name)
     {
         return float.Parse(Field(status, name), CultureInfo.InvariantCulture);
@@ -54,7 +62,7 @@ public class GameTests
         Assert.Equal("TouchCanvas(Clone)", Field(status, "menu"));
         Assert.Equal("Navegación", Field(status, "header"));
         Assert.Equal("Elige un punto de interés en el mapa para verlo en 360°.", Field(status, "text"));
-        Assert.Equal("off on on off", Field(status, "reticle") + " " + Field(status, "touch") + " " + Field(status, "standalone") + " " + Field(status, "pointer"));
+        Assert.Equal("off on on off", Fields(status, "reticle", "touch", "standalone", "pointer"));
     }
 
     [Fact]
@@ -81,7 +89,7 @@ public class GameTests
         Assert.Equal("GYRO", Field(status, "mode"));
         Assert.Equal("VRWorldCanvas(Clone)", Field(status, "menu"));
         Assert.Equal("Navegación", Field(status, "header"));
-        Assert.Equal("off off on off", Field(status, "reticle") + " " + Field(status, "touch") + " " + Field(status, "standalone") + " " + Field(status, "pointer"));
+        Assert.Equal("off off on off", Fields(status, "reticle", "touch", "standalone", "pointer"));
     }
 
     [Fact]
@@ -130,10 +138,10 @@ public class GameTests
     public void DayNightButtonSwitchesTheSkyAndBack()
     {
         string status = Play("poi", "wait 3.2", "daynight");
-        Assert.Equal("Zone1Night 110.0 on", Field(status, "sky") + " " + Field(status, "rotation") + " " + Field(status, "daynight"));
+        Assert.Equal("Zone1Night 110.0 on", Fields(status, "sky", "rotation", "daynight"));
 
         status = Game.Run("daynight");
-        Assert.Equal("Zone1Day 10.0 off", Field(status, "sky") + " " + Field(status, "rotation") + " " + Field(status, "daynight"));
+        Assert.Equal("Zone1Day 10.0 off", Fields(status, "sky", "rotation", "daynight"));
     }
 
     [Fact]
@@ -151,11 +159,11 @@ public class GameTests
         Assert.InRange(Number(status, "info"), 0.2f, 0.8f);
 
         status = Game.Run("wait 0.3");
-        Assert.Equal("1.00 on", Field(status, "info") + " " + Field(status, "infoToggle"));
+        Assert.Equal("1.00 on", Fields(status, "info", "infoToggle"));
 
         status = Game.Run("info");
         status = Game.Run("wait 0.5");
-        Assert.Equal("0.00 off", Field(status, "info") + " " + Field(status, "infoToggle"));
+        Assert.Equal("0.00 off", Fields(status, "info", "infoToggle"));
     }
 
     [Fact]
@@ -263,30 +271,30 @@ public class GameTests
         Game.Run("daynight");
         Game.Run("zone 1");
         status = Game.Run("wait 2.1");
-        Assert.Equal("Zone2Day hidden", Field(status, "sky") + " " + Field(status, "daynight"));
+        Assert.Equal("Zone2Day hidden", Fields(status, "sky", "daynight"));
 
         Game.Run("zone 2");
         status = Game.Run("wait 2.1");
-        Assert.Equal("Zone3Day off", Field(status, "sky") + " " + Field(status, "daynight"));
+        Assert.Equal("Zone3Day off", Fields(status, "sky", "daynight"));
 
         Game.Run("daynight");
         Game.Run("zone 0");
         status = Game.Run("wait 2.1");
-        Assert.Equal("Zone1Night 110.0 on", Field(status, "sky") + " " + Field(status, "rotation") + " " + Field(status, "daynight"));
+        Assert.Equal("Zone1Night 110.0 on", Fields(status, "sky", "rotation", "daynight"));
     }
 
     [Fact]
     public void PanelClicksDuringAFadeAreIgnoredAndOpeningOneClosesTheOther()
     {
         string status = Play("wait 1", "modes", "languages", "wait 0.5");
-        Assert.Equal("1.00 0.00", Field(status, "modes") + " " + Field(status, "languages"));
+        Assert.Equal("1.00 0.00", Fields(status, "modes", "languages"));
 
         Game.Run("info");
         status = Game.Run("wait 0.5");
-        Assert.Equal("0.00 1.00 on", Field(status, "modes") + " " + Field(status, "info") + " " + Field(status, "infoToggle"));
+        Assert.Equal("0.00 1.00 on", Fields(status, "modes", "info", "infoToggle"));
 
         status = Game.Run("points");
-        Assert.Equal("0.00 off on", Field(status, "info") + " " + Field(status, "infoToggle") + " " + Field(status, "pointsToggle"));
+        Assert.Equal("0.00 off on", Fields(status, "info", "infoToggle", "pointsToggle"));
     }
 
     [Fact]
@@ -313,7 +321,7 @@ public class GameTests
 
         Assert.Equal(new[] { 3 }, loaded);
         Assert.Equal("VRWorldCanvas(Clone)", Field(status, "menu"));
-        Assert.Equal("on off off on", Field(status, "reticle") + " " + Field(status, "touch") + " " + Field(status, "standalone") + " " + Field(status, "pointer"));
+        Assert.Equal("on off off on", Fields(status, "reticle", "touch", "standalone", "pointer"));
     }
 
     [Fact]

@@ -246,11 +246,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return _gameObject.GetComponentInChildren<T>();
-        }
-
         internal virtual void Awaken()
         {
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -55,19 +54,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
         public static void LogWarning(object message)
         {
             Console.Error.WriteLine("Warning: " + message);
-        }
-
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine("Error: " + message);
         }
 
         public static void LogException(Exception exception)

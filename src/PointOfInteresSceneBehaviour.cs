@@ -157,8 +157,8 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
             if (newZonaValue.nightSkyboxTexture != null)
             {
                 touchMenuBehaviour.ActivateDayNightButton();
-                // The handler is added on every zone change that has a night sky, so it can be
-                // attached more than once.
+                // Dropped first, so a zone change that has a night sky attaches the handler once.
+                touchMenuBehaviour.dayNightButton.GetComponent<ButtonToggle>().ButtonToggled -= ChangeDayNight;
                 touchMenuBehaviour.dayNightButton.GetComponent<ButtonToggle>().ButtonToggled += ChangeDayNight;
 
                 if (!_isNight)

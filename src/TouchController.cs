@@ -35,7 +35,7 @@ public class TouchController : MonoBehaviour
 
     #region Main methods
 
-    void Start()
+    void Awake()
     {
         origRotation = this.gameObject.transform.eulerAngles;
         rotX = origRotation.x;

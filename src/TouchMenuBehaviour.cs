@@ -192,6 +192,7 @@ public class TouchMenuBehaviour : MonoBehaviour
         {
             _cachedModesPanelCanvasGroup.alpha = 0f;
             _cachedModesPanelCanvasGroup.interactable = false;
+            _cachedModesPanelCanvasGroup.blocksRaycasts = false;
 
             _modesPanelActive = false;
         }
@@ -199,6 +200,7 @@ public class TouchMenuBehaviour : MonoBehaviour
         {
             _cachedLanguagesPanelCanvasGroup.alpha = 0f;
             _cachedLanguagesPanelCanvasGroup.interactable = false;
+            _cachedLanguagesPanelCanvasGroup.blocksRaycasts = false;
 
             _languagePanelActive = false;
         }

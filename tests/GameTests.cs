@@ -210,6 +210,12 @@ public class GameTests
         Singleton<GeneralController>.Instance.selectedMode = VisualizationMode.TOUCH;
         Singleton<ModeController>.Instance.EnableCurrentMode();
         Assert.Equal("0.0,0.0,0.0", Field(Game.Status(), "camera"));
+
+        // A camera that starts turned keeps that turn as where it started.
+        GameObject turned = new GameObject("Turned Camera");
+        turned.transform.eulerAngles = new Vector3(0f, 30f, 0f);
+        turned.AddComponent<TouchController>();
+        Assert.Equal(30f, turned.transform.eulerAngles.y, 3);
     }
 
     [Fact]
@@ -292,6 +298,7 @@ public class GameTests
         Game.Run("info");
         status = Game.Run("wait 0.5");
         Assert.Equal("0.00 1.00 on", Fields(status, "modes", "info", "infoToggle"));
+        Assert.False(Object.FindObjectsOfType<TouchMenuBehaviour>()[0].modesPanel.GetComponent<CanvasGroup>().blocksRaycasts);
 
         status = Game.Run("points");
         Assert.Equal("0.00 off on", Fields(status, "info", "infoToggle", "pointsToggle"));

@@ -66,43 +66,43 @@ public class TouchController : MonoBehaviour
         if (Input.touchCount == 1)
         {
 
-            Touch aux0;
-            aux0 = Input.touches[0];
+            Touch touch;
+            touch = Input.touches[0];
 
-            float rotX = 0f;
-            float rotY = 0f;
+            float fingerSpeedX = 0f;
+            float fingerSpeedY = 0f;
 
             // Slows rotation when zoomed in: FOV 60 gives 1, FOV 45 gives 0.5, and FOV 30 is
             // floored at 0.3.
             zoomFactor = Mathf.Max(0.3f, (Camera.main.fieldOfView - 30f) / 30f);
 
             // A zero deltaTime would divide by zero, so that frame adds no rotation.
-            if (aux0.deltaTime != 0f)
+            if (touch.deltaTime != 0f)
             {
-                rotX = aux0.deltaPosition.x / aux0.deltaTime;
-                rotY = aux0.deltaPosition.y / aux0.deltaTime;
+                fingerSpeedX = touch.deltaPosition.x / touch.deltaTime;
+                fingerSpeedY = touch.deltaPosition.y / touch.deltaTime;
             }
 
             // Vertical finger motion tilts around the local X axis and horizontal motion turns
             // around the world Y axis, which keeps the horizon level.
-            this.rotX = rotY * Time.deltaTime * this.rotSpeed * direction * zoomFactor;
-            this.rotY = rotX * Time.deltaTime * this.rotSpeed * direction * zoomFactor;
+            this.rotX = fingerSpeedY * Time.deltaTime * this.rotSpeed * direction * zoomFactor;
+            this.rotY = fingerSpeedX * Time.deltaTime * this.rotSpeed * direction * zoomFactor;
 
             this.gameObject.transform.Rotate(new Vector3(this.rotX, 0, 0), Space.Self);
             this.gameObject.transform.Rotate(new Vector3(0, -this.rotY, 0), Space.World);
 
-            float newRotYAngle = this.gameObject.transform.eulerAngles.x;
+            float newRotXAngle = this.gameObject.transform.eulerAngles.x;
 
             // Euler X is returned in 0..360; mapping it to -180..180 lets one check clamp both up
             // and down, for example 350 becomes -10.
-            if (newRotYAngle > 180)
-                newRotYAngle -= 360;
+            if (newRotXAngle > 180)
+                newRotXAngle -= 360;
 
-            if (newRotYAngle >= 45)
+            if (newRotXAngle >= 45)
             {
                 this.gameObject.transform.eulerAngles = new Vector3(45, transform.eulerAngles.y, 0);
             }
-            else if(newRotYAngle <= -45)
+            else if(newRotXAngle <= -45)
             {
                 // 315 is the 0..360 form of -45.
                 this.gameObject.transform.eulerAngles = new Vector3(315, transform.eulerAngles.y, 0);
@@ -114,19 +114,19 @@ public class TouchController : MonoBehaviour
     {
         if (Input.touchCount == 2)
         {
-            Touch aux0 = Input.GetTouch(0);
-            Touch aux1 = Input.GetTouch(1);
+            Touch touch0 = Input.GetTouch(0);
+            Touch touch1 = Input.GetTouch(1);
 
             // Obtenemos la posición anterior de cada uno de los toques
-            Vector2 pos0 = aux0.position - aux0.deltaPosition;
-            Vector2 pos1 = aux1.position - aux1.deltaPosition;
+            Vector2 pos0 = touch0.position - touch0.deltaPosition;
+            Vector2 pos1 = touch1.position - touch1.deltaPosition;
 
             // Obtenemos las magnitudes de los vectores
-            float magPos = (pos0 - pos1).magnitude;
-            float magAux = (aux0.position - aux1.position).magnitude;
+            float previousMagnitude = (pos0 - pos1).magnitude;
+            float currentMagnitude = (touch0.position - touch1.position).magnitude;
 
             //Restamos una magnitud con otra y lo guardamos en una variable
-            float mag = magPos - magAux;
+            float mag = previousMagnitude - currentMagnitude;
 
             // Si no estamos haciendo zoom y la diferencia entre los dos dedos es inferior a el umbral de zoom
             if (!_bIsTouchZooming && Mathf.Abs(mag) < _minTouchZoomThreshold)
@@ -142,8 +142,7 @@ public class TouchController : MonoBehaviour
 
             // Actualizamos el FieldOfView de la cámara 
             _targetFieldOfView = Camera.main.fieldOfView;
-            float speed = zoomSpeed;
-            _targetFieldOfView += mag * speed;
+            _targetFieldOfView += mag * zoomSpeed;
 
             if (_targetFieldOfView < zoomMinLimit)
             {

@@ -29,7 +29,7 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
 
     private GameObject _menuReference;
 
-    private bool _goingToMainMenu;
+    private bool _goingToNavigationScene;
 
     /// <summary>
     /// Starts at -1 so the first ChangeZone(0) has no previous zone to deactivate and is never
@@ -51,7 +51,7 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
     void Start()
     {
 
-        _goingToMainMenu = false;
+        _goingToNavigationScene = false;
 
         // The mode controller needs the reticle, touch controller and both input modules before
         // EnableCurrentMode can switch between them.
@@ -87,7 +87,7 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
     public void Update()
     {
         // Blocks repeated Escape presses from starting a second fade once one is under way.
-        if (!_goingToMainMenu)
+        if (!_goingToNavigationScene)
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
@@ -100,7 +100,7 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
     {
         Singleton<GeneralController>.Instance.FadeInToScene(1f, Scenes.NAVIGATION);
 
-        _goingToMainMenu = true;
+        _goingToNavigationScene = true;
     }
 
     public void BtnNavigateClick (int zone)
@@ -136,9 +136,6 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
         zonesArray[zone].SetActive(true);
 
         ZonaBehaviour newZonaValue = zonesArray[zone].GetComponent<ZonaBehaviour>();
-
-        Texture skyboxTexture = newZonaValue.skyboxTexture;
-        float rotation = newZonaValue.dayRotation;
 
         TouchMenuBehaviour touchMenuBehaviour = _menuReference.GetComponentInChildren<TouchMenuBehaviour>();
 
@@ -186,8 +183,8 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
                 }
                 _isNight = false;
 
-                pointOfInteresSceneMaterial.SetTexture("_Tex", skyboxTexture);
-                pointOfInteresSceneMaterial.SetFloat("_Rotation", rotation);
+                pointOfInteresSceneMaterial.SetTexture("_Tex", newZonaValue.skyboxTexture);
+                pointOfInteresSceneMaterial.SetFloat("_Rotation", newZonaValue.dayRotation);
             }
         }
 
@@ -204,17 +201,17 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
     /// </summary>
     private void ChangeDayNight(bool isNight)
     {
-        ZonaBehaviour newZonaValue = zonesArray[_currentZone].GetComponent<ZonaBehaviour>();
+        ZonaBehaviour currentZonaValue = zonesArray[_currentZone].GetComponent<ZonaBehaviour>();
 
         if (!isNight)
         {
-            pointOfInteresSceneMaterial.SetTexture("_Tex", newZonaValue.skyboxTexture);
-            pointOfInteresSceneMaterial.SetFloat("_Rotation", newZonaValue.dayRotation);
+            pointOfInteresSceneMaterial.SetTexture("_Tex", currentZonaValue.skyboxTexture);
+            pointOfInteresSceneMaterial.SetFloat("_Rotation", currentZonaValue.dayRotation);
         }
         else
         {
-            pointOfInteresSceneMaterial.SetTexture("_Tex", newZonaValue.nightSkyboxTexture);
-            pointOfInteresSceneMaterial.SetFloat("_Rotation", newZonaValue.nightRotation);
+            pointOfInteresSceneMaterial.SetTexture("_Tex", currentZonaValue.nightSkyboxTexture);
+            pointOfInteresSceneMaterial.SetFloat("_Rotation", currentZonaValue.nightRotation);
         }
 
         _isNight = isNight;

@@ -43,7 +43,7 @@ public class NavigationSceneBehaviour : MonoBehaviour
         {
             _menuReference = Instantiate(vrWorldCanvas) as GameObject;
         }
-        else if (Singleton<GeneralController>.Instance.selectedMode == VisualizationMode.TOUCH)
+        else
         {
             _menuReference = Instantiate(touchCanvas) as GameObject;
         }

@@ -72,7 +72,7 @@ public class PointOfInteresSceneBehaviour : MonoBehaviour
         {
             _menuReference = Instantiate(vrWorldCanvas) as GameObject;
         }
-        else if (Singleton<GeneralController>.Instance.selectedMode == VisualizationMode.TOUCH)
+        else
         {
             _menuReference = Instantiate(touchCanvas) as GameObject;
         }

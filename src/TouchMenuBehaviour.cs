@@ -234,9 +234,9 @@ public class TouchMenuBehaviour : MonoBehaviour
     {
         UnityEngine.SceneManagement.Scene scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
         // Relies on the Scenes enum values matching the scene build indices.
-        Scenes mode = (Scenes)scene.buildIndex;
+        Scenes currentScene = (Scenes)scene.buildIndex;
 
-        switch (mode)
+        switch (currentScene)
         {
             case Scenes.NAVIGATION:
                 Singleton<GeneralController>.Instance.FadeInToScene(1f, Scenes.MAIN);

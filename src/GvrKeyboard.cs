@@ -17,13 +17,13 @@ public enum GvrKeyboardInputMode {
 }
 
 // Events passed to the GvrKeyboardCallback.
+/// <summary>
+/// Values 0 to 3 are errors with the same numbers as GvrKeyboardError; values from 4 up report
+/// keyboard state.
+/// </summary>
 public enum GvrKeyboardEvent {
   // These error events are passed to the GvrKeyboardCallback.
   GVR_KEYBOARD_ERROR_UNKNOWN = 0,
-  /// <summary>
-  /// Values 0 to 3 are errors with the same numbers as GvrKeyboardError; values from 4 up report
-  /// keyboard state.
-  /// </summary>
   GVR_KEYBOARD_ERROR_SERVICE_NOT_CONNECTED = 1,
   GVR_KEYBOARD_ERROR_NO_LOCALES_FOUND = 2,
   GVR_KEYBOARD_ERROR_SDK_LOAD_FAILED = 3,

@@ -2,11 +2,11 @@ namespace Gvr.Internal {
   using UnityEngine;
 
   // Represents a keyboard provider.
+  /// <summary>
+  /// A keyboard backend that the keyboard calls to pause, resume, copy out its state, render each
+  /// eye and show or hide.
+  /// </summary>
   internal interface IKeyboardProvider {
-    /// <summary>
-    /// A keyboard backend that the keyboard calls to pause, resume, copy out its state, render each
-    /// eye and show or hide.
-    /// </summary>
     void OnPause();
     void OnResume();
     /// <summary>
